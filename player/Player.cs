@@ -164,7 +164,7 @@ public class Player
     void Pinch(float distance)
     {
         Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
-        float apart = 200 + distance;
+        float apart = 200 + Math.Max(0, -distance) + distance;
         Engine.SetTouches(new[]
         {
             new Touch { fingerId = 0, position = centre - new Vector2(apart / 2, 0), deltaPosition = new Vector2(-distance / 2, 0) },
@@ -246,6 +246,8 @@ public class Player
             if (slider != null) output.WriteLine(o.name + ": slider " + Number(slider.value) + scaled);
         }
         foreach (string line in GUIState.Lines) output.WriteLine(line);
+        Camera camera = Camera.main;
+        if (camera != null) output.WriteLine("camera: " + camera.transform.position + " size " + Number(camera.orthographicSize));
         output.WriteLine("time scale: " + Number(Time.timeScale));
     }
 

@@ -11,6 +11,7 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.Scenes["homePage"] = HomePage;
+        Engine.Scenes["PlayScene"] = PlayScene;
     }
 
     static GameObject Node(string name, GameObject parent = null, string tag = null, bool active = true)
