@@ -124,6 +124,9 @@ public static partial class Scenes
         manager.AddComponent<myXmlParser>();
         gameManagerScript game = manager.AddComponent<gameManagerScript>();
         game.myTowerRangeArea = Resources.Load<GameObject>("rangeArea");
+        game.myEarthQuake = Resources.Load<GameObject>("earthQuakeCrack");
+        game.myWarriorClone[0] = Resources.Load<GameObject>("warrior");
+        game.myWarriorClone[1] = Resources.Load<GameObject>("warrior");
     }
 
     /// <summary>A tower button in the build panel with its price text and its true mark.</summary>

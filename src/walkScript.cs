@@ -362,7 +362,7 @@ public class walkScript : MonoBehaviour {
 		if(Time.timeScale != 0)
 		{
 			//Kobolds get faster as they lose health
-			if (this.gameObject.name == "Kobold(Clone)")
+			if (myName == "Kobold")
 			{
 				// This adds one unit of speed for every 5 health lost. For example, with max 100
 				// and current 40, speed is the base speed plus 12.

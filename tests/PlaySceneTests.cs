@@ -5,11 +5,9 @@ using Xunit;
 /// <summary>J3, J8, J9, J10: a level played from its files, its controls, camera and sounds.</summary>
 public class PlaySceneTests
 {
-    /// <summary>A session set to start level 1 in the given sub level and mode, with these monsters already seen.</summary>
-    static Session Level(string subLevel, string mode, params string[] more) =>
-        new Session(new[] { "difficultyLevel=easy", "myCurrentLevel=level1", "mySubLevel=" + subLevel, "myLevelNum=1", "mode=" + mode }.Concat(more).ToArray());
+    static Session Level(string subLevel, string mode, params string[] more) => Session.Level("1", subLevel, mode, more);
 
-    static Session Campaign(params string[] more) => Level("1", "Compaign", new[] { "Kobold=1", "Dragonide=1" }.Concat(more).ToArray());
+    static Session Campaign(params string[] more) => Session.Campaign("1", more);
 
     [Fact]
     public void LevelLoadsItsFilesWalksItsWavesAndIsWon()
@@ -91,7 +89,7 @@ public class PlaySceneTests
     [Fact]
     public void EachWereWolfTakesTwoMorePoolSlotsForItsWolves()
     {
-        Session session = new Session("difficultyLevel=easy", "myCurrentLevel=level3", "mySubLevel=1", "myLevelNum=3");
+        Session session = Session.Level("3", "1", "Compaign");
         session.Run("load PlayScene", "frames 10");
         GameObject[] pool = GameObject.Find("GameManager").GetComponent<myXmlParser>().myGos.Where(o => o != null).ToArray();
         Assert.Equal(3 + 1 + 2 + 2, pool.Length);

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -19,6 +21,36 @@ public class Session
         File.WriteAllLines(PrefsFile, prefs);
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", PrefsFile);
         Player = new Player(Output);
+    }
+
+    /// <summary>A session set to start a level in a sub level and mode, with these PlayerPrefs besides.</summary>
+    public static Session Level(string level, string subLevel, string mode, params string[] more) =>
+        new Session(new[] { "difficultyLevel=easy", "myCurrentLevel=level" + level, "mySubLevel=" + subLevel, "myLevelNum=" + level, "mode=" + mode }.Concat(more).ToArray());
+
+    /// <summary>A level's campaign with every monster seen already, so no overview pauses it.</summary>
+    public static Session Campaign(string level, params string[] more) =>
+        Level(level, "1", "Compaign", new[] { "Kobold=1", "Dragonide=1", "Vampire=1", "WereWolf=1", "Wolf=1", "Fire Demon=1" }.Concat(more).ToArray());
+
+    /// <summary>The level's enemies on the field.</summary>
+    public static walkScript[] Enemies() =>
+        GameObject.Find("GameManager").GetComponent<gameManagerScript>().myEnemies.Where(e => e != null).Select(e => e.GetComponent<walkScript>()).ToArray();
+
+    /// <summary>The towers built in the level.</summary>
+    public static myTowerScript[] Towers() =>
+        GameObject.Find("GameManager").GetComponent<gameManagerScript>().myTowers.Where(t => t != null).Select(t => t.GetComponent<myTowerScript>()).ToArray();
+
+    /// <summary>The warriors on the field, from barracks and the power.</summary>
+    public static warriorScript[] Warriors() => Engine.ActiveObjects.Select(o => o.GetComponent<warriorScript>()).Where(w => w != null).ToArray();
+
+    /// <summary>Runs frames one by one until the condition holds; false if it never does within the limit.</summary>
+    public bool FramesUntil(Func<bool> condition, int limit)
+    {
+        for (int i = 0; i < limit; i++)
+        {
+            if (condition()) return true;
+            Player.Execute("frames 1");
+        }
+        return condition();
     }
 
     /// <summary>Carries out the commands and returns what they printed.</summary>
