@@ -29,12 +29,12 @@ public class Player
         Load("homePage");
     }
 
-    /// <summary>Loads the scene and runs its first frame, so the screen shows what a person would first see.</summary>
     void Load(string scene)
     {
         Application.LoadLevel(scene);
+        int loads = Engine.LoadCount;
         Engine.LoadPendingScene();
-        Frame();
+        if (Engine.LoadCount != loads) Frame();
     }
 
     /// <summary>Runs commands until the input ends, quit or the game quits; PlayerPrefs are saved, as on quit.</summary>
@@ -94,10 +94,13 @@ public class Player
 
     static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
 
+    /// <summary>A frame; when it loads a scene, the new scene's first frame runs too, so the screen shows what a person would first see.</summary>
     void Frame(Action beforeUpdate = null)
     {
+        int loads = Engine.LoadCount;
         Engine.RunFrame(beforeUpdate);
         Engine.ClearInput();
+        if (Engine.LoadCount != loads) Frame();
     }
 
     /// <summary>Down on the button for a frame, then up: its onClick runs on release.</summary>
@@ -225,25 +228,29 @@ public class Player
 
     static string Number(float value) => value.ToString("0.##", CultureInfo.InvariantCulture);
 
-    /// <summary>Each active text, image, slider and button, the OnGUI pass's lines, and the time scale.</summary>
+    /// <summary>
+    /// Each active text, image, slider and button (a name that repeats with its parent's before it),
+    /// the OnGUI pass's lines, the main camera and the time scale.
+    /// </summary>
     void Show()
     {
         output.WriteLine("--- " + Engine.CurrentScene + " ---");
-        foreach (GameObject o in Engine.ActiveObjects)
+        GameObject[] shown = Engine.ActiveObjects.Where(o => Scale(o) >= 0.01f).ToArray();
+        foreach (GameObject o in shown)
         {
             float scale = Scale(o);
-            if (scale < 0.01f) continue;
+            string name = o.transform.parent != null && shown.Count(other => other.name == o.name) > 1 ? o.transform.parent.gameObject.name + "/" + o.name : o.name;
             string scaled = Number(scale) == "1" ? "" : " (scale " + Number(scale) + ")";
             Text text = o.GetComponent<Text>();
             Button button = o.GetComponent<Button>();
             Image image = o.GetComponent<Image>();
             Slider slider = o.GetComponent<Slider>();
-            if (text != null && text.enabled) output.WriteLine(o.name + ": " + text.text + scaled);
-            if (button != null) output.WriteLine("[" + o.name + "]" + (button.interactable ? "" : " (not interactable)") + scaled);
+            if (text != null && text.enabled) output.WriteLine(name + ": " + text.text + scaled);
+            if (button != null) output.WriteLine("[" + name + "]" + (button.interactable ? "" : " (not interactable)") + scaled);
             else if (image != null && image.enabled)
-                output.WriteLine(o.name + ": image" + (image.color.Equals(new Color(1, 1, 1, 1)) ? "" : " color " + image.color)
+                output.WriteLine(name + ": image" + (image.color.Equals(new Color(1, 1, 1, 1)) ? "" : " color " + image.color)
                     + (image.fillAmount == 1 ? "" : " fill " + Number(image.fillAmount)) + scaled);
-            if (slider != null) output.WriteLine(o.name + ": slider " + Number(slider.value) + scaled);
+            if (slider != null) output.WriteLine(name + ": slider " + Number(slider.value) + scaled);
         }
         foreach (string line in GUIState.Lines) output.WriteLine(line);
         Camera camera = Camera.main;

@@ -12,6 +12,11 @@ public static partial class Scenes
     {
         Engine.Scenes["homePage"] = HomePage;
         Engine.Scenes["PlayScene"] = PlayScene;
+        Engine.Scenes["levelSelectScene"] = LevelSelectScene;
+        Engine.Scenes["starUpgradationScene"] = StarUpgradationScene;
+        Engine.Scenes["shopScene"] = ShopScene;
+        Engine.Scenes["MonsterCyclopedia"] = MonsterCyclopedia;
+        Engine.Scenes["TowerCyclopedia"] = TowerCyclopedia;
     }
 
     static GameObject Node(string name, GameObject parent = null, string tag = null, bool active = true)

@@ -23,6 +23,8 @@ namespace UnityEngine
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
 
         public static string CurrentScene { get; private set; }
+        /// <summary>How many scenes have been loaded since the start.</summary>
+        public static int LoadCount { get; private set; }
         public static bool QuitRequested { get; internal set; }
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -33,6 +35,7 @@ namespace UnityEngine
         internal static double time;
         internal static double unscaledTime;
         internal static int frameCount;
+        static readonly HashSet<string> reported = new HashSet<string>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
         /// <summary>A fresh start: no scene, time at zero, PlayerPrefs read again from their file.</summary>
@@ -134,6 +137,7 @@ namespace UnityEngine
             }
             Unload();
             CurrentScene = sceneName;
+            LoadCount++;
             building = true;
             try { build(); }
             finally { building = false; }
@@ -153,6 +157,7 @@ namespace UnityEngine
             objects.Clear();
             routines.Clear();
             destroyQueue.Clear();
+            reported.Clear();
             GUIState.Clear();
             EventSystem.current = new EventSystem();
         }
@@ -206,7 +211,12 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Report(e.InnerException, target.GetType().Name + "." + method.Name); }
         }
 
-        internal static void Report(Exception e, string where) => Out.WriteLine(e.GetType().Name + ": " + e.Message + " (in " + where + ")");
+        /// <summary>An exception that repeats is printed once a scene, as Unity's console collapses it.</summary>
+        internal static void Report(Exception e, string where)
+        {
+            string message = e.GetType().Name + ": " + e.Message + " (in " + where + ")";
+            if (reported.Add(message)) Out.WriteLine(message);
+        }
 
         /// <summary>Runs a coroutine to its next yield: null waits a frame, WaitForSeconds scaled time.</summary>
         internal static void Step(Coroutine coroutine)
