@@ -17,6 +17,7 @@ public static partial class Scenes
         Engine.Scenes["shopScene"] = ShopScene;
         Engine.Scenes["MonsterCyclopedia"] = MonsterCyclopedia;
         Engine.Scenes["TowerCyclopedia"] = TowerCyclopedia;
+        Engine.Scenes["TileWorldDemo"] = TileWorldDemo;
     }
 
     static GameObject Node(string name, GameObject parent = null, string tag = null, bool active = true)

@@ -72,7 +72,7 @@ namespace TileWorld
         /// <summary>
         /// Fills the map at random with the fill chance (a seed of 0 or more repeats a map), smooths
         /// it (a cell with more than four terrain neighbours becomes terrain, with fewer it becomes
-        /// free), inverts it if asked, applies every mask on this object in order, and lays it out
+        /// free; outside the map counts as terrain, so caves close at the edge), inverts it if asked, applies every mask on this object in order, and lays it out
         /// under "TWC_World": one tile a terrain cell at (x, y), or with merge one object for the map.
         /// </summary>
         public void Generate(bool merge)
@@ -93,7 +93,11 @@ namespace TileWorld
                 for (int x = 0; x < width; x++)
                     for (int y = 0; y < height; y++)
                     {
-                        int terrain = TileWorldNeighbourCounter.CountInnerTerrainBlocks(map, x, y, 1, false);
+                        int offMap = 0;
+                        for (int nx = x - 1; nx <= x + 1; nx++)
+                            for (int ny = y - 1; ny <= y + 1; ny++)
+                                if (nx < 0 || ny < 0 || nx >= width || ny >= height) offMap++;
+                        int terrain = TileWorldNeighbourCounter.CountInnerTerrainBlocks(map, x, y, 1, false) + offMap;
                         smoothed[x, y] = terrain > 4 || (terrain == 4 && map[x, y]);
                     }
                 map = smoothed;
