@@ -93,18 +93,7 @@ public static partial class Scenes
         }
 
         events.myEnemyOverViewPanel = Node("EnemyOverViewPanel", canvas, null, false);
-        events.myEnemyOverView_Name = Label("myEnemyOverView_Name", events.myEnemyOverViewPanel);
-        events.myEnemyOverView_Health = Label("myEnemyOverView_Health", events.myEnemyOverViewPanel);
-        events.myEnemyOverView_lifeCost = Label("myEnemyOverView_lifeCost", events.myEnemyOverViewPanel);
-        events.myEnemyOverView_speed = Label("myEnemyOverView_speed", events.myEnemyOverViewPanel);
-        events.myEnemyOverView_coins = Label("myEnemyOverView_coins", events.myEnemyOverViewPanel);
-        events.myEnemyOverView_type = Label("myEnemyOverView_type", events.myEnemyOverViewPanel);
-        events.myEnemyOverView_Attack = Label("myEnemyOverView_Attack", events.myEnemyOverViewPanel);
-        events.myEnemyOverView_Tesla = Label("myEnemyOverView_Tesla", events.myEnemyOverViewPanel);
-        events.myEnemyOverView_Radar = Label("myEnemyOverView_Radar", events.myEnemyOverViewPanel);
-        events.myEnemyOverView_Hammer = Label("myEnemyOverView_Hammer", events.myEnemyOverViewPanel);
-        events.myEnemyOverView_Special = Label("myEnemyOverView_Special", events.myEnemyOverViewPanel);
-        events.myEnemyOverView_Icon = Picture("myEnemyOverView_Icon", events.myEnemyOverViewPanel);
+        Overview(events, events.myEnemyOverViewPanel);
         Press("GotIt", events.myEnemyOverViewPanel, events.onMyEnemyPanelGotItBtnClicked);
 
         GameObject sounds = Node("soundManager", null, "soundManager");
@@ -127,6 +116,14 @@ public static partial class Scenes
         game.myEarthQuake = Resources.Load<GameObject>("earthQuakeCrack");
         game.myWarriorClone[0] = Resources.Load<GameObject>("warrior");
         game.myWarriorClone[1] = Resources.Load<GameObject>("warrior");
+    }
+
+    /// <summary>A monster's overview, as the level and the monster cyclopedia show it: a text for each stat and an icon.</summary>
+    static void Overview(Component manager, GameObject parent)
+    {
+        foreach (string stat in new[] { "Name", "Health", "lifeCost", "speed", "coins", "type", "Attack", "Tesla", "Radar", "Hammer", "Special" })
+            Engine.SetField(manager, "myEnemyOverView_" + stat, "myEnemyOverView_" + stat, name => Label(name, parent).gameObject);
+        Engine.SetField(manager, "myEnemyOverView_Icon", "myEnemyOverView_Icon", name => Picture(name, parent).gameObject);
     }
 
     /// <summary>A tower button in the build panel with its price text and its true mark.</summary>
