@@ -70,7 +70,7 @@ public class Player
                     Frame();
                     break;
                 case "call": Call(words); break;
-                case "spawn": Spawn(words[1], Number(words[2]), Number(words[3])); break;
+                case "spawn": Spawn(string.Join(" ", words.Skip(1).Take(words.Length - 3)), Number(words[^2]), Number(words[^1])); break;
                 case "add": Add(words[1], words[2]); break;
                 case "gui":
                     if (words[1] == "grid" && words.Length == 4) GUIState.PickGrid(int.Parse(words[2]), int.Parse(words[3]));
