@@ -4,8 +4,6 @@ using Xunit;
 /// <summary>J2, J11 to J14: level select, star upgrades, the shop and the two cyclopedias.</summary>
 public class MenuTests
 {
-    static string Line(string screen, string start) => screen.Replace("\r", "").Split('\n').First(line => line.StartsWith(start));
-
     [Fact]
     public void LevelSelectOpensTheFirstLevelAndStartsItsCampaign()
     {
