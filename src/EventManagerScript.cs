@@ -853,9 +853,9 @@ public class EventManagerScript : MonoBehaviour
             myTowerScript myTowerScript = mySelectedTower.GetComponent<myTowerScript>();
             if(myTowerScript.myName == "Barrack")
             {
-              // Preview uses next level, myLevel+1. Example: level 1 previews health 210, attack
+              // Preview uses next level, myLevel+1. Example: level 1 previews health 160, attack
               // 18.
-              int myHealth =  110 + (myTowerScript.myLevel+1) * 50;
+              int myHealth =  110 + (myTowerScript.myLevel+1) * 25;
               int myAttack =10 + (myTowerScript.myLevel+1) * 4;
 
               infoText.text = "Name : " + myTowerScript.myName + "     Summoned Warriors Health: " + myHealth + 

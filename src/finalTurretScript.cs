@@ -54,6 +54,7 @@ public class finalTurretScript : MonoBehaviour {
             angle = 360f + angle;
         }
         print(angle);
+        myAngle = angle;
 
         //---- for mirroring sprites ----
         if (angle < 11.5f)
@@ -158,8 +159,7 @@ public class finalTurretScript : MonoBehaviour {
     /// </summary>
     void fireAnimation()
     {
-        // myAngle is never set here, so this uses whatever the field holds, not the angle from
-        // setAngle.
+        // myAngle is the angle setAngle stored on the previous frame.
         myDirectionObj.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 180 - myAngle));
 
         myFireAnimCount += 1;
@@ -189,9 +189,8 @@ public class finalTurretScript : MonoBehaviour {
         {
             GameObject b = Instantiate(myBullet);
             b.transform.position = myTurret.transform.position;
-            // Color takes 0 to 1 channels, so 255 clamps to full; alpha 0 starts the bullet
-            // invisible.
-            b.GetComponent<SpriteRenderer>().color = new Color(255, 255, 255, 0);
+            // Alpha 0 starts the bullet invisible.
+            b.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
             b.GetComponent<myBulletScript>().myTarget = myTarget.transform;
             // myDamageAtLevel must have an entry at myCurrentLevel, which Start sets to 0.
             b.GetComponent<myBulletScript>().myDamage = myDamageAtLevel[myCurrentLevel];

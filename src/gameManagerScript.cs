@@ -44,7 +44,7 @@ public class gameManagerScript : MonoBehaviour
 	public GameObject myPath3Sign;
 	
 	/// <summary>
-	/// Shakes the camera around the position it has at the start. The full magnitude holds for the
+	/// Shakes the camera around its resting position (a drag moves it). The full magnitude holds for the
 	/// first 75% of the duration, then fades linearly to zero. With duration 0.6 and magnitude 4:
 	/// at 0.525s (87.5%) damper = 1 - (3.5 - 3) = 0.5, so the offset is at most ±2.
 	/// </summary>
@@ -53,9 +53,13 @@ public class gameManagerScript : MonoBehaviour
 		float elapsed = 0.0f;
 		
 		originalCamPos=Camera.main.transform.position;
+		// handleCameraMove stores the shaken position as originalCamPos, so the offset last
+		// applied is taken off each frame before the next is added.
+		Vector3 offset=Vector3.zero;
 		
 		while (elapsed < duration) {
 			
+			originalCamPos=Camera.main.transform.position-offset;
 			elapsed += Time.deltaTime;          
 			
 			float percentComplete = elapsed / duration;         
@@ -67,13 +71,14 @@ public class gameManagerScript : MonoBehaviour
 			x *= magnitude * damper;
 			y *= magnitude * damper;
 			
-			Camera.main.transform.position=new Vector3(originalCamPos.x+x,originalCamPos.y+y,originalCamPos.z);
+			offset=new Vector3(x,y,0);
+			Camera.main.transform.position=originalCamPos+offset;
 			
 			yield return null;
 		}
 		
-		// Puts the camera back exactly where it was, so the random offsets never build up.
-		Camera.main.transform.position=originalCamPos;
+		// Takes the last offset off, so the random offsets never build up and a drag is kept.
+		Camera.main.transform.position=Camera.main.transform.position-offset;
 
 	}
 	
@@ -193,8 +198,9 @@ public class gameManagerScript : MonoBehaviour
 			}
 		}
 		
-		// This loop sits outside the pause check. Each tracked summoned warrior loses 0.1 health
-		// per frame, so at 30 fps one starting at 100 lasts about 33 seconds.
+		// This loop sits outside the pause check, so destroyed warriors are pruned while paused.
+		// Each tracked summoned warrior loses 0.1 health per unpaused frame, so at 30 fps one
+		// starting at 100 lasts about 33 seconds.
 		for(int i=myWarriorsWithoutTower.Count-1;i>=0;i--)
 		{
 			
@@ -202,7 +208,10 @@ public class gameManagerScript : MonoBehaviour
 			
 			if(myWarrior!=null)
 			{
-				myWarrior.GetComponent<warriorScript>().myHealth-=0.1f;
+				if(Time.timeScale!=0)
+				{
+					myWarrior.GetComponent<warriorScript>().myHealth-=0.1f;
+				}
 			}
 			
 			else

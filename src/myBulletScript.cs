@@ -24,13 +24,16 @@ walkScript myTargetEnemyScript;
 	void Update () {
 		if (myTarget != null) {
 			// Alpha rises by 0.1 per frame, so the sprite fades in over about ten frames.
-			GetComponent<SpriteRenderer>().color=new Color(255, 255, 255, GetComponent<SpriteRenderer>().color.a + 0.1f);
+			GetComponent<SpriteRenderer>().color=new Color(1, 1, 1, GetComponent<SpriteRenderer>().color.a + 0.1f);
 						transform.position = Vector2.MoveTowards (transform.position, myTarget.position, mySpeedInSec * Time.deltaTime);
 						// Contact counts once the gap is under the bullet's own width, so it never
 						// has to land exactly on the target.
 						if (Vector2.Distance (transform.position, myTarget.position) < myWidth) {
+								// Only the hit that takes the enemy to zero pays; an enemy already dead
+								// is paid for by the bullet or walkScript that killed it.
+								bool wasAlive = myTargetEnemyScript.myHealth > 0;
 								myTargetEnemyScript.myHealth -= myDamage;
-								if (myTargetEnemyScript.myHealth <= 0) {
+								if (wasAlive && myTargetEnemyScript.myHealth <= 0) {
 										myGameManager.totalCoinsAvailable += myTargetEnemyScript.myCoinsToGive;
 										Destroy (myTarget.gameObject);
 								}

@@ -598,9 +598,7 @@ public class myTowerScript : MonoBehaviour
                                         else
                                         {
                                            
-                                            // Armour here is read from the current target, not
-                                            // from the enemy being hit.
-                                            currentEnemy.GetComponent<walkScript>().myHealth -= myAttack[myLevel]* (1-myTargetenemyScript.myArmorForHammer);
+                                            currentEnemy.GetComponent<walkScript>().myHealth -= myAttack[myLevel]* (1-currentEnemy.GetComponent<walkScript>().myArmorForHammer);
                                         }
                                    	    }
 							        }

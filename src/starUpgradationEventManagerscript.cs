@@ -232,12 +232,14 @@ public class starUpgradationEventManagerscript : MonoBehaviour {
 
 
 	/// <summary>
-	/// Only the hammer button array is walked, whichever tower panel is open.
+	/// The button arrays of all four tower panels are walked, whichever panel is open.
 	/// </summary>
 	void resetAllSpritesOfInnerPanel(){
 
-		for (int i = 0; i < myHammerPanelBtns.Length; i++) {
-			myHammerPanelBtns [i].GetComponent<Image> ().sprite = activeBtnTexture;
+		foreach (GameObject[] innerPanleBtnArray in new GameObject[][] {myHammerPanelBtns, myRadarPanelBtns, myTeslaPanelBtns, myBarrackPanelBtns}) {
+			for (int i = 0; i < innerPanleBtnArray.Length; i++) {
+				innerPanleBtnArray [i].GetComponent<Image> ().sprite = activeBtnTexture;
+			}
 		}
 
 	}
@@ -283,6 +285,8 @@ public class starUpgradationEventManagerscript : MonoBehaviour {
 		PlayerPrefs.SetInt ("myUsedStar", myUsedStar);
 		int x = myTotalStar - myUsedStar;
 		myTotalStarText.text = "Available Stars : " +x;
+		// The slot is bought, so its confirm button goes until another slot is picked.
+		myFinalUpgradeBtn.SetActive (false);
 		// Written to disk right away so the purchase and the spend survive a crash or quit.
 		PlayerPrefs.Save ();
 		resetAllSpritesOfInnerPanel ();

@@ -123,9 +123,9 @@ public class turretScript : MonoBehaviour {
 			setAngle ();
 
 
-			// Frame counter cycling 0..6: three frames pull toward a point far below the origin,
-			// four toward one far above, with a small per-frame Lerp factor so each step is
-			// slight.
+			// Frame counter cycling 0..5: three frames pull toward a point far below the origin,
+			// three toward one far above, with a small per-frame Lerp factor so each step is
+			// slight and the turret stays on its base.
 			if (fireAnimTurretCount < 3) {
 				myTurret.transform.position = Vector2.Lerp (myTurret.transform.position, new Vector2(myTurretOriginPos.x,myTurretOriginPos.y-500), 0.05f*Time.deltaTime);
 			} else {
@@ -134,7 +134,7 @@ public class turretScript : MonoBehaviour {
 				
 			print (fireAnimTurretCount);
 			fireAnimTurretCount++;
-			if (fireAnimTurretCount > 6) {
+			if (fireAnimTurretCount > 5) {
 				fireAnimTurretCount = 0;
 			}
 

@@ -69,8 +69,9 @@ public class MenuTests
         string chosen = session.Run("click Radar", "click Upgrade2", "show");
         Assert.Contains("myFinalUpgradeBtnText: Upgrade Me For 2 Star", chosen);
         Assert.Contains("[FinalUpgrade]\n", chosen.Replace("\r", ""));
-        string bought = session.Run("click FinalUpgrade", "show");
+        string bought = session.Run("click FinalUpgrade", "click FinalUpgrade", "show");
         Assert.Contains("myTotalStarText: Available Stars : 2", bought);
+        Assert.DoesNotContain("[FinalUpgrade]", bought);
         Assert.Contains("[Upgrade2] (not interactable)", bought);
         Assert.Contains("Purchased: Purchased", bought);
         Assert.Contains("[FinalUpgrade] (not interactable)", session.Run("click Upgrade3", "show"));

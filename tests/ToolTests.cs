@@ -33,11 +33,33 @@ public class ToolTests
         }
         Assert.Equal(2, bullets.Count);
         Assert.All(bullets, b => Assert.Equal(40, b.myDamage));
+        Vector3 toTarget = turret.myTarget.transform.position - turret.transform.position;
+        Assert.Equal((Mathf.Atan2(toTarget.y, toTarget.x) * Mathf.Rad2Deg + 270) % 360, turret.myAngle, 0);
+        float aimed = turret.myAngle;
+        session.Run("frames 1");
+        Assert.Equal(Quaternion.Euler(new Vector3(0, 0, 180 - aimed)).z, turret.myDirectionObj.transform.rotation.z, 3);
 
         GameObject first = turret.myTarget;
         Assert.True(session.FramesUntil(() => first == null, 200));
         Assert.Equal(310, GameObject.Find("GameManager").GetComponent<gameManagerScript>().totalCoinsAvailable);
         Assert.Contains("$ : 310", session.Run("frames 1", "show"));
+    }
+
+    [Fact]
+    public void TwoBulletsHittingOneEnemyInAFramePayItsCoinsOnce()
+    {
+        Session session = Walking();
+        walkScript enemy = Session.Enemies().First();
+        enemy.myHealth = 30;
+        string at = enemy.transform.position.x + " " + enemy.transform.position.y;
+        session.Run("spawn bullet " + at, "spawn bullet " + at);
+        foreach (myBulletScript bullet in Engine.ActiveObjects.Select(o => o.GetComponent<myBulletScript>()).Where(b => b != null))
+        {
+            bullet.myTarget = enemy.transform;
+            bullet.myDamage = 40;
+        }
+        Assert.Contains("$ : 310", session.Run("frames 2", "show"));
+        Assert.True(enemy == null);
     }
 
     [Fact]
@@ -51,6 +73,8 @@ public class ToolTests
         Vector3 rest = turret.myTurret.transform.position;
         session.Run("frames 3");
         Assert.NotEqual(rest, turret.myTurret.transform.position);
+        session.Run("frames 600");
+        Assert.True(Vector2.Distance(rest, turret.myTurret.transform.position) < 5);
 
         turret.myTargetPos.position = new Vector3(300, -200, 0);
         session.Run("frames 1");

@@ -58,6 +58,17 @@ public class TowerTests
     }
 
     [Fact]
+    public void BarrackUpgradePreviewShowsTheWarriorsTheUpgradeGives()
+    {
+        Session session = Session.Campaign("1");
+        session.Run("load PlayScene", "frames 10", "tap 100 250", "click Barrack", "click Barrack", "frames 100");
+        Assert.Contains("infoText: Name : Barrack     Summoned Warriors Health: 135     Damage : 14", session.Run("tap 110 270", "click Upgrade", "show"));
+        session.Run("click Upgrade");
+        Assert.All(Tower("Barrack").myWarriors, w => Assert.Equal(135, w.GetComponent<warriorScript>().myHealth));
+        Assert.All(Tower("Barrack").myWarriors, w => Assert.Equal(14, w.GetComponent<warriorScript>().myAttack));
+    }
+
+    [Fact]
     public void BarrackRallyPointMovesOnlyToThePathWithinRange()
     {
         Session session = Session.Campaign("1");
@@ -120,6 +131,29 @@ public class TowerTests
             }
         }
         Assert.True(flyerSeen);
+    }
+
+    [Fact]
+    public void HammerDamageIsCutByTheArmourOfEachEnemyItHits()
+    {
+        Session session = Session.Campaign("2");
+        session.Run("load PlayScene", "frames 10", "tap 560 260", "click Hammer", "click Hammer", "click Ready");
+        System.Collections.Generic.Dictionary<walkScript, float> armour = new System.Collections.Generic.Dictionary<walkScript, float>();
+        int strikesOnSeveral = 0;
+        for (int frame = 0; frame < 1400; frame++)
+        {
+            foreach (walkScript enemy in Session.Enemies().Where(e => !armour.ContainsKey(e)))
+            {
+                enemy.myArmorForHammer = armour.Count / 10f;
+                armour[enemy] = enemy.myArmorForHammer;
+            }
+            System.Collections.Generic.Dictionary<walkScript, float> before = Session.Enemies().ToDictionary(e => e, e => e.myHealth);
+            session.Run("frames 1");
+            walkScript[] hit = before.Keys.Where(e => e != null && e.myHealth < before[e]).ToArray();
+            Assert.All(hit, e => Assert.Equal(before[e] - 50 * (1 - armour[e]), e.myHealth, 3));
+            if (hit.Length > 1) strikesOnSeveral++;
+        }
+        Assert.True(strikesOnSeveral > 0);
     }
 
     [Fact]
@@ -203,6 +237,9 @@ public class TowerTests
         Assert.All(warriors, w => Assert.True(Vector2.Distance(w.transform.position, new Vector2(-400, -150)) <= 45));
         session.Run("frames 100");
         Assert.All(warriors, w => Assert.Equal(90, w.myHealth, 0));
+        session.Run("key Escape", "frames 300");
+        Assert.All(warriors, w => Assert.Equal(90, w.myHealth, 0));
+        session.Run("click Resume");
         Assert.Contains("WarriorMask: image fill 0.8", session.Run("show"));
         Assert.DoesNotContain("WarriorMask", session.Run("frames 600", "show"));
     }
