@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>J1: the home menu.</summary>
+/// <summary>The home menu.</summary>
 public class HomeMenuTests
 {
     [Fact]

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>J2, J11 to J14: level select, star upgrades, the shop and the two cyclopedias.</summary>
+/// <summary>Level select, star upgrades, the shop and the two cyclopedias.</summary>
 public class MenuTests
 {
     [Fact]

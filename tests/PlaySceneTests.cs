@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J3, J8, J9, J10: a level played from its files, its controls, camera and sounds.</summary>
+/// <summary>A level played from its files, its controls, camera and sounds.</summary>
 public class PlaySceneTests
 {
     static Session Level(string subLevel, string mode, params string[] more) => Session.Level("1", subLevel, mode, more);

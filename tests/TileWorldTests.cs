@@ -3,7 +3,7 @@ using TileWorld;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J17 and J18: the map-generator demo and its masks.</summary>
+/// <summary>The map-generator demo and its masks.</summary>
 public class TileWorldTests
 {
     static TileWorldCreator Creator() => GameObject.Find("TileWorldCreator").GetComponent<TileWorldCreator>();

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J15, J16, J19: turrets, effects and the level tools, placed into a running level with spawn.</summary>
+/// <summary>Turrets, effects and the level tools, placed into a running level with spawn.</summary>
 public class ToolTests
 {
     static Session Walking()

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J4 to J7: building towers, combat, enemy abilities and powers.</summary>
+/// <summary>Building towers, combat, enemy abilities and powers.</summary>
 public class TowerTests
 {
     static myTowerScript Tower(string name) => Session.Towers().First(t => t.myName == name);
