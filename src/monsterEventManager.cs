@@ -30,7 +30,7 @@ public class monsterEventManager : MonoBehaviour {
         myCurrentIndex = 0;
         // Needs a non-empty myMonsters, and every entry must load a prefab that carries a
         // walkScript.
-        mySelectedMonster = (GameObject)Instantiate(Resources.Load<GameObject>(myMonsters[myCurrentIndex]));
+        mySelectedMonster = Instantiate(Resources.Load<GameObject>(myMonsters[myCurrentIndex]));
         // Kept inactive so the monster's own scripts never run in this scene.
         mySelectedMonster.SetActive(false);
         myGoWalkScript = mySelectedMonster.GetComponent<walkScript>();
@@ -47,7 +47,7 @@ public class monsterEventManager : MonoBehaviour {
         {
             myCurrentIndex = 0;
         }
-        mySelectedMonster = (GameObject)Instantiate(Resources.Load<GameObject>(myMonsters[myCurrentIndex]));
+        mySelectedMonster = Instantiate(Resources.Load<GameObject>(myMonsters[myCurrentIndex]));
         mySelectedMonster.SetActive(false);
         myGoWalkScript = mySelectedMonster.GetComponent<walkScript>();
         showStatistics();
@@ -61,7 +61,7 @@ public class monsterEventManager : MonoBehaviour {
         {
             myCurrentIndex = myMonsters.Length-1;
         }
-        mySelectedMonster = (GameObject)Instantiate(Resources.Load<GameObject>(myMonsters[myCurrentIndex]));
+        mySelectedMonster = Instantiate(Resources.Load<GameObject>(myMonsters[myCurrentIndex]));
         mySelectedMonster.SetActive(false);
         myGoWalkScript = mySelectedMonster.GetComponent<walkScript>();
         showStatistics();

@@ -12,7 +12,7 @@ public class myCrackScriptOFPower : MonoBehaviour {
     void Start () {
         visibleTime = 150;
         // Integer Random.Range, so the angle is a whole number from -360 to 359.
-        transform.rotation = Quaternion.Euler(new Vector3(0, 0, (float)Random.Range(-360, 360)));
+        transform.rotation = Quaternion.Euler(new Vector3(0, 0, Random.Range(-360, 360)));
 	}
 	
 	// Update is called once per frame

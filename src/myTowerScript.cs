@@ -394,7 +394,7 @@ public class myTowerScript : MonoBehaviour
                     if(myWarriors.Count < maxSummonUnits)
                     {
                         mySoundManager.PlaySoundonSoldierAwake();
-                        GameObject warrior = Instantiate(myWarriorPrefab) as GameObject;
+                        GameObject warrior = Instantiate(myWarriorPrefab);
                         // Base stats grow per level, e.g. level 2 gives 160 health and 14 attack
                         // before upgrades.
                         warrior.GetComponent<warriorScript>().myHealth = 110 + (myLevel * 25) ;

@@ -239,7 +239,7 @@ public class myXmlParser : MonoBehaviour
             // The loop index i runs from 0 to Count minus 1, so the bar never reaches 100% before
             // the panel hides. With 4 waves it shows 0, 25, 50 and 75 %.
             myEventManager.myLoadingPercentageText.text = "" + Mathf.Ceil(i * 100f / elemList.Count) + " %";
-            myEventManager.myLoadingSlider.value=(float)i/(float)elemList.Count;
+            myEventManager.myLoadingSlider.value=(float)i/elemList.Count;
             yield return new WaitForSeconds(0);
         }
         myAdManager.hideBannerAd();

@@ -48,7 +48,7 @@ public class towerEventManager : MonoBehaviour {
 		// made.
 		if (mySelectedTower != null)
 			Destroy (mySelectedTower);
-		mySelectedTower = (GameObject)Instantiate (myHammerTower);
+		mySelectedTower = Instantiate (myHammerTower);
 
 		// The length of myLevel sets the row count. Every other Text and Sprite array, and the
 		// tower's price, range and attack arrays, need at least that many entries.
@@ -68,7 +68,7 @@ public class towerEventManager : MonoBehaviour {
 	{
 		if (mySelectedTower != null)
 			Destroy (mySelectedTower);
-		mySelectedTower = (GameObject)Instantiate (myRadarTower);
+		mySelectedTower = Instantiate (myRadarTower);
 
 		for (int i = 0; i < myLevel.Length; i++)
 		{
@@ -86,7 +86,7 @@ public class towerEventManager : MonoBehaviour {
 	{
 		if (mySelectedTower != null)
 			Destroy (mySelectedTower);
-		mySelectedTower = (GameObject)Instantiate (myTeslaTower);
+		mySelectedTower = Instantiate (myTeslaTower);
 
 		for (int i = 0; i < myLevel.Length; i++)
 		{
@@ -104,7 +104,7 @@ public class towerEventManager : MonoBehaviour {
 	{
 		if (mySelectedTower != null)
 			Destroy (mySelectedTower);
-		mySelectedTower = (GameObject)Instantiate (myBarrackTower);
+		mySelectedTower = Instantiate (myBarrackTower);
 		// The barrack instance is deactivated, and only its myPrice array is read.
 		mySelectedTower.SetActive(false);
 

@@ -51,7 +51,7 @@ public class warriorScript : MonoBehaviour
 
 		myMaxHealth = myHealth;
 
-		myHealthBar = (GameObject)Instantiate(Resources.Load<GameObject>("healthBar"));
+		myHealthBar = Instantiate(Resources.Load<GameObject>("healthBar"));
 
 		myHealthBar.transform.position = new Vector2(this.transform.position.x - 30, this.transform.position.y + myHeight);
 		
