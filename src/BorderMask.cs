@@ -15,10 +15,8 @@ public class BorderMask : TileWorldCreator, IMaskBehaviour
         {
             for (int v = 0; v < _map.GetLength(0); v++)
             {
-                int _surroundingFree = 0;
-
                 // The map is indexed [v, u], with v running over the first dimension.
-                _surroundingFree = TileWorldNeighbourCounter.CountInnerTerrainBlocks(_map, v, u, 1, _creator.invert);
+                int _surroundingFree = TileWorldNeighbourCounter.CountInnerTerrainBlocks(_map, v, u, 1, _creator.invert);
 
                 if (!_creator.invert)
                 {

@@ -15,9 +15,7 @@ public class InnerMask : TileWorldCreator, IMaskBehaviour {
         {
             for (int v = 0; v < _map.GetLength(0); v++)
             {
-                int _surroundingFree = 0;
-
-                _surroundingFree = TileWorldNeighbourCounter.CountInnerTerrainBlocks(_map, v, u, 1, _creator.invert);
+                int _surroundingFree = TileWorldNeighbourCounter.CountInnerTerrainBlocks(_map, v, u, 1, _creator.invert);
 
                 if (!_creator.invert)
                 {

@@ -34,13 +34,11 @@ public class homeEventManagerScript : MonoBehaviour {
 		// totals 0.
 		for(int i=1;i<=5;i++)
 		{
-			int number=i;
-			
 			string difficulty="easy";
 			
-			int compaignStar=PlayerPrefs.GetInt(difficulty+"Compaign"+number);
-			int goldenChallangeStar=PlayerPrefs.GetInt(difficulty+"GoldenChallange"+number);
-			int platinumChallangeStar=PlayerPrefs.GetInt(difficulty+"PlatinumChallange"+number);
+			int compaignStar=PlayerPrefs.GetInt(difficulty+"Compaign"+i);
+			int goldenChallangeStar=PlayerPrefs.GetInt(difficulty+"GoldenChallange"+i);
+			int platinumChallangeStar=PlayerPrefs.GetInt(difficulty+"PlatinumChallange"+i);
 			
 			myTotalStar+=compaignStar+goldenChallangeStar+platinumChallangeStar;
 		}
@@ -60,11 +58,9 @@ public class homeEventManagerScript : MonoBehaviour {
 		
 		for(int i=1;i<=5;i++)
 		{
-			int number=i;
-			
-			int compaignStar=PlayerPrefs.GetInt(difficulty1+"Compaign"+number);
-			int goldenChallangeStar=PlayerPrefs.GetInt(difficulty1+"GoldenChallange"+number);
-			int platinumChallangeStar=PlayerPrefs.GetInt(difficulty1+"PlatinumChallange"+number);
+			int compaignStar=PlayerPrefs.GetInt(difficulty1+"Compaign"+i);
+			int goldenChallangeStar=PlayerPrefs.GetInt(difficulty1+"GoldenChallange"+i);
+			int platinumChallangeStar=PlayerPrefs.GetInt(difficulty1+"PlatinumChallange"+i);
 			
 			myTotalStar+=compaignStar+goldenChallangeStar+platinumChallangeStar;
 		}
@@ -83,11 +79,9 @@ public class homeEventManagerScript : MonoBehaviour {
 		
 		for(int i=1;i<=5;i++)
 		{
-			int number=i;
-			
-			int compaignStar=PlayerPrefs.GetInt(difficulty2+"Compaign"+number);
-			int goldenChallangeStar=PlayerPrefs.GetInt(difficulty2+"GoldenChallange"+number);
-			int platinumChallangeStar=PlayerPrefs.GetInt(difficulty2+"PlatinumChallange"+number);
+			int compaignStar=PlayerPrefs.GetInt(difficulty2+"Compaign"+i);
+			int goldenChallangeStar=PlayerPrefs.GetInt(difficulty2+"GoldenChallange"+i);
+			int platinumChallangeStar=PlayerPrefs.GetInt(difficulty2+"PlatinumChallange"+i);
 			
 			myTotalStar+=compaignStar+goldenChallangeStar+platinumChallangeStar;
 		}

@@ -354,8 +354,7 @@ public class myXmlParser : MonoBehaviour
                         //Load only not spawned objects
                         if (myGos[j].transform.position.x == myDefaultPosition&&!myGos[j].activeSelf && myGos[j].GetComponent<walkScript>().myName == myName[i])
                         {
-                            GameObject go;
-                            go = myGos[j]; //Assign gameobject to the loaded asset
+                            GameObject go = myGos[j]; //Assign gameobject to the loaded asset
                             go.transform.position = new Vector3(UnityEngine.Random.Range(-10, 10), UnityEngine.Random.Range(-10, 10), UnityEngine.Random.Range(-10, 10));//Transfer to camera view
                             go.SetActive(true);
 
@@ -623,8 +622,7 @@ public class myXmlParser : MonoBehaviour
                 if (isNewWaveStarted)
                 {
                     myCurrentWave += 1;
-                    int tempWaveNum = myCurrentWave + 1;
-                    if (tempWaveNum <= myWaveCount)
+                    if (myCurrentWave + 1 <= myWaveCount)
                     {
                         myEventManager.myWaveText.text = "Wave : " + (myCurrentWave + 1) + "/" + myWaveCount;
                     }

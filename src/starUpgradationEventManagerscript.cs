@@ -80,10 +80,9 @@ public class starUpgradationEventManagerscript : MonoBehaviour {
 		for (int i = 1; i <= 5; i++) {
 
 
-			int currentLevel = i;
-			int b = PlayerPrefs.GetInt (a+"Compaign" + currentLevel);
-			int c = PlayerPrefs.GetInt (a+"GoldenChallange" + currentLevel);
-			int d = PlayerPrefs.GetInt (a+"PlatinumChallange" + currentLevel);
+			int b = PlayerPrefs.GetInt (a+"Compaign" + i);
+			int c = PlayerPrefs.GetInt (a+"GoldenChallange" + i);
+			int d = PlayerPrefs.GetInt (a+"PlatinumChallange" + i);
 			myTotalStar += b + c + d;
 
 

@@ -11,8 +11,7 @@ public class xmlPathGenerator : MonoBehaviour
 	/// </summary>
 	void Start ()
 	{
-		string vPaths = string.Empty;
-		vPaths = "<myPaths>";
+		string vPaths = "<myPaths>";
 		vPaths += "\n";		
 		for(int i = 0; i < childrenOfRoot.Length; i++)
 		{
