@@ -187,13 +187,13 @@ public class finalTurretScript : MonoBehaviour {
     {
         if(myFireCount == 0)
         {
-            GameObject b = Instantiate(myBullet);
-            b.transform.position = myTurret.transform.position;
+            GameObject bullet = Instantiate(myBullet);
+            bullet.transform.position = myTurret.transform.position;
             // Alpha 0 starts the bullet invisible.
-            b.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
-            b.GetComponent<myBulletScript>().myTarget = myTarget.transform;
+            bullet.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
+            bullet.GetComponent<myBulletScript>().myTarget = myTarget.transform;
             // myDamageAtLevel must have an entry at myCurrentLevel, which Start sets to 0.
-            b.GetComponent<myBulletScript>().myDamage = myDamageAtLevel[myCurrentLevel];
+            bullet.GetComponent<myBulletScript>().myDamage = myDamageAtLevel[myCurrentLevel];
 
         }
 

@@ -297,10 +297,10 @@ public class gameManagerScript : MonoBehaviour
 					{
 						clickHandled=true;
 						eventManager.canSummonEarthQuake=false;
-						GameObject myObj=Instantiate(myEarthQuake);
-						myObj.transform.position=boxWorldPosition;
-						myObj.transform.localScale=new Vector2(110,110);
-						myCracks.Add(myObj);
+						GameObject myCrack=Instantiate(myEarthQuake);
+						myCrack.transform.position=boxWorldPosition;
+						myCrack.transform.localScale=new Vector2(110,110);
+						myCracks.Add(myCrack);
 						shakeTheScreen();
 						
 						for(int i=myEnemies.Count-1;i>=0;i--)
@@ -407,17 +407,17 @@ public class gameManagerScript : MonoBehaviour
 						
 						// Only final points 0 and 1 receive warriors; slot 2 is computed but not
 						// spawned on.
-						GameObject myObj1=Instantiate(myWarriorClone[0]);
-						myObj1.GetComponent<warriorScript>().myHealth=100;
-						myObj1.GetComponent<warriorScript>().myAttack=10;
-						myObj1.transform.position=myFinalPoints[0];
-						myWarriorsWithoutTower.Add(myObj1); //keep track of this soldier to make him disappear if his tower is not found
+						GameObject myWarrior1=Instantiate(myWarriorClone[0]);
+						myWarrior1.GetComponent<warriorScript>().myHealth=100;
+						myWarrior1.GetComponent<warriorScript>().myAttack=10;
+						myWarrior1.transform.position=myFinalPoints[0];
+						myWarriorsWithoutTower.Add(myWarrior1); //keep track of this soldier to make him disappear if his tower is not found
 						
-						GameObject myObj2=Instantiate(myWarriorClone[1]);
-						myObj2.GetComponent<warriorScript>().myHealth=100;
-						myObj2.GetComponent<warriorScript>().myAttack=10;
-						myObj2.transform.position=myFinalPoints[1];
-						myWarriorsWithoutTower.Add(myObj2); //keep track of this soldier to make him disappear if his tower is not found
+						GameObject myWarrior2=Instantiate(myWarriorClone[1]);
+						myWarrior2.GetComponent<warriorScript>().myHealth=100;
+						myWarrior2.GetComponent<warriorScript>().myAttack=10;
+						myWarrior2.transform.position=myFinalPoints[1];
+						myWarriorsWithoutTower.Add(myWarrior2); //keep track of this soldier to make him disappear if his tower is not found
 						
 					}
 					

@@ -479,12 +479,12 @@ public class myTowerScript : MonoBehaviour
                     // frames.
                     if(myFireRateInFrames <= 20)
                     {
-						int myFireRateInFrames1From0 = myFireRateInFrames - 10;
-						if(myFireRateInFrames1From0 < 0)
+						int spriteIndex = myFireRateInFrames - 10;
+						if(spriteIndex < 0)
 						{
-							myFireRateInFrames1From0 = 0;
+							spriteIndex = 0;
 						}
-                        GetComponent<SpriteRenderer>().sprite = mySelectedSpriteSetForHammer[myFireRateInFrames1From0];
+                        GetComponent<SpriteRenderer>().sprite = mySelectedSpriteSetForHammer[spriteIndex];
                         
                     }
                 }

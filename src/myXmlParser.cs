@@ -109,20 +109,20 @@ public class myXmlParser : MonoBehaviour
             }
             else if (i == 3)
             {
-                XmlNodeList nodeList5 = elemList[i].SelectNodes("myPath");
-                myPath4 = new Vector2[nodeList5.Count];
-                for (int j = 0; j < nodeList5.Count; j++)
+                XmlNodeList nodeList4 = elemList[i].SelectNodes("myPath");
+                myPath4 = new Vector2[nodeList4.Count];
+                for (int j = 0; j < nodeList4.Count; j++)
                 {
-                    myPath4[j] = new Vector2(float.Parse(nodeList5[j].Attributes["x"].Value), float.Parse(nodeList5[j].Attributes["y"].Value));
+                    myPath4[j] = new Vector2(float.Parse(nodeList4[j].Attributes["x"].Value), float.Parse(nodeList4[j].Attributes["y"].Value));
                 }
             }
             else if (i==4)
             {
-                XmlNodeList nodeList6 = elemList[i].SelectNodes("myPath");
-                myPath5 = new Vector2[nodeList6.Count];
-                for (int j = 0; j<nodeList6.Count; j++)
+                XmlNodeList nodeList5 = elemList[i].SelectNodes("myPath");
+                myPath5 = new Vector2[nodeList5.Count];
+                for (int j = 0; j<nodeList5.Count; j++)
                 {
-                    myPath5[j]=new Vector2(float.Parse(nodeList6[j].Attributes["x"].Value),float.Parse(nodeList6[j].Attributes["y"].Value));
+                    myPath5[j]=new Vector2(float.Parse(nodeList5[j].Attributes["x"].Value),float.Parse(nodeList5[j].Attributes["y"].Value));
                 }
             }
             else if(i == 5)
@@ -202,7 +202,7 @@ public class myXmlParser : MonoBehaviour
                 
 
 
-                for(int my=0; my< int.Parse(monstertoload[0]);my++)
+                for(int instanceNum=0; instanceNum< int.Parse(monstertoload[0]);instanceNum++)
                 {
                     if(monstertoload[1] == "Fire")
                     {
@@ -211,7 +211,7 @@ public class myXmlParser : MonoBehaviour
                     GameObject go = Instantiate(Resources.Load<GameObject>(monstertoload[1]));//Load the resource
                     go.transform.position=new Vector2(myDefaultPosition,myDefaultPosition);
                     go.SetActive(false);
-                    go.name = "" + i + "  " + my;
+                    go.name = "" + i + "  " + instanceNum;
                     myGos[myCurrentNumOfEnemyToLoad] = go;
                     myCurrentNumOfEnemyToLoad++;
 
@@ -219,13 +219,13 @@ public class myXmlParser : MonoBehaviour
                     // slots per WereWolf.
                     if (monstertoload[1] == "WereWolf")
                     {
-                        for (int kkk = 0; kkk < 2; kkk++)
+                        for (int wolfNum = 0; wolfNum < 2; wolfNum++)
                         {
-                            GameObject go1 = Instantiate(Resources.Load<GameObject>("Wolf"));//Load the resource
-                            go1.transform.position = new Vector2(myDefaultPosition, myDefaultPosition);
-                            go1.SetActive(false);
-                            go1.name = "wolf" + i + "  " + my;
-                            myGos[myCurrentNumOfEnemyToLoad] = go1;
+                            GameObject wolf = Instantiate(Resources.Load<GameObject>("Wolf"));//Load the resource
+                            wolf.transform.position = new Vector2(myDefaultPosition, myDefaultPosition);
+                            wolf.SetActive(false);
+                            wolf.name = "wolf" + i + "  " + instanceNum;
+                            myGos[myCurrentNumOfEnemyToLoad] = wolf;
                             myCurrentNumOfEnemyToLoad++;
                         }
                     }

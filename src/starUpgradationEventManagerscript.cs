@@ -55,8 +55,8 @@ public class starUpgradationEventManagerscript : MonoBehaviour {
 
 		// Available stars are derived, never stored: earned total minus the persisted spent count,
 		// e.g. 12 earned - 5 used = 7.
-		int a = myTotalStar - myUsedStar;
-		myTotalStarText.text = "Available Stars : " + a;
+		int availableStars = myTotalStar - myUsedStar;
+		myTotalStarText.text = "Available Stars : " + availableStars;
 		mySelectedTowerBtnString = "hammerUpgradation";
 		changeAllToInActiveBtn ();
 
@@ -76,14 +76,14 @@ public class starUpgradationEventManagerscript : MonoBehaviour {
 	void calculateTotalStars(){
 
 		myTotalStar = 0;
-		string a = PlayerPrefs.GetString ("difficultyLevel");
+		string difficulty = PlayerPrefs.GetString ("difficultyLevel");
 		for (int i = 1; i <= 5; i++) {
 
 
-			int b = PlayerPrefs.GetInt (a+"Compaign" + i);
-			int c = PlayerPrefs.GetInt (a+"GoldenChallange" + i);
-			int d = PlayerPrefs.GetInt (a+"PlatinumChallange" + i);
-			myTotalStar += b + c + d;
+			int compaignStar = PlayerPrefs.GetInt (difficulty+"Compaign" + i);
+			int goldenChallangeStar = PlayerPrefs.GetInt (difficulty+"GoldenChallange" + i);
+			int platinumChallangeStar = PlayerPrefs.GetInt (difficulty+"PlatinumChallange" + i);
+			myTotalStar += compaignStar + goldenChallangeStar + platinumChallangeStar;
 
 
 		}
@@ -217,8 +217,8 @@ public class starUpgradationEventManagerscript : MonoBehaviour {
 		for (int i = 0; i < 5; i++) {
 			// A slot counts as bought only when its stored value is exactly 1; missing keys read
 			// as 0 and leave the button usable.
-			int x = PlayerPrefs.GetInt (mySelectedTowerBtnString + i);
-			if (x == 1) {
+			int upgradationStatus = PlayerPrefs.GetInt (mySelectedTowerBtnString + i);
+			if (upgradationStatus == 1) {
 				innerPanleBtnArray[i].GetComponent<Button>().interactable = false;
 				purchasedMessageArray [i].SetActive (true);
 			} else {
@@ -254,8 +254,8 @@ public class starUpgradationEventManagerscript : MonoBehaviour {
 		myFinalUpgradeBtnText.text = "Upgrade Me For " + starCost + " Star";
 		myFinalUpgradeBtn.SetActive (true);
 		// The confirm button is enabled only when available stars cover the full cost.
-		int x = myTotalStar - myUsedStar;
-		if (x >= starCost) {
+		int availableStars = myTotalStar - myUsedStar;
+		if (availableStars >= starCost) {
 			myFinalUpgradeBtn.GetComponent<Button> ().interactable = true;
 		} else {
 			myFinalUpgradeBtn.GetComponent<Button> ().interactable = false;
@@ -282,8 +282,8 @@ public class starUpgradationEventManagerscript : MonoBehaviour {
 		myUsedStar = myUsedStar + myStarCostFinal + 1;
 
 		PlayerPrefs.SetInt ("myUsedStar", myUsedStar);
-		int x = myTotalStar - myUsedStar;
-		myTotalStarText.text = "Available Stars : " +x;
+		int availableStars = myTotalStar - myUsedStar;
+		myTotalStarText.text = "Available Stars : " +availableStars;
 		// The slot is bought, so its confirm button goes until another slot is picked.
 		myFinalUpgradeBtn.SetActive (false);
 		// Written to disk right away so the purchase and the spend survive a crash or quit.

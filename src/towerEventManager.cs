@@ -118,23 +118,23 @@ public class towerEventManager : MonoBehaviour {
 
 			// These values are computed here rather than read from the tower. Index 0 gives 110
 			// and 10, and index 2 gives 160 and 14. With upgrade 1 set, 110 becomes 126.5.
-			float tempAttack = 110+i*25;
-			float tempSpeed = 10 + i*2;
+			float warriorHealth = 110+i*25;
+			float warriorAttack = 10 + i*2;
 		
-			// If barrack attack upgradetion is done.
+			// If warrior health upgradation is done.
 			if (PlayerPrefs.GetInt ("barrackUpgradation1") == 1)
-				tempAttack *= 1.15f;
+				warriorHealth *= 1.15f;
 
-			// If soldier speed is upgraded.
+			// If warrior attack is upgraded.
 			if (PlayerPrefs.GetInt ("barrackUpgradation2") == 1)
-				tempSpeed *= 1.3f;
+				warriorAttack *= 1.3f;
 
-			// If barrack health upgradation is done.
+			// If the second warrior attack upgradation is done.
 			if (PlayerPrefs.GetInt ("barrackUpgradation4") == 1)
-				tempSpeed *= 1.15f;
+				warriorAttack *= 1.15f;
 
-			myRange [i].text = "Warrior Attack : " + tempSpeed;
-			myAttack [i].text = "Warrior Health : " + tempAttack;
+			myRange [i].text = "Warrior Attack : " + warriorAttack;
+			myAttack [i].text = "Warrior Health : " + warriorHealth;
 		}
 	}
 
