@@ -16,7 +16,7 @@ public class myPathBtnScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // Starts at the maximum, so the first phase shrinks.
-        myCureentScale = 0.8f;
+        myCureentScale = myMaxScale;
         canIncrease = false;
 
     }
