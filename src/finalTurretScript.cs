@@ -31,7 +31,7 @@ public class finalTurretScript : MonoBehaviour {
 	void Start () {
         //---- initial turret level ----
         myCurrentLevel = 0;
-        // Never read in the shown code; taken from the turret before any recoil scaling.
+        // Never read; taken from the turret before any recoil scaling.
         originPos = myTurret.transform.position;
         myTurretSpriteRenderer = myTurret.GetComponent<SpriteRenderer>();
 
